@@ -184,6 +184,9 @@ public class LevelProgressManager : MonoBehaviour {
 		bf.Serialize(file, worlds);
 		file.Close();
 
+		PlayerPrefs.SetInt ("currentWorldIndex", currentWorldIndex);
+		PlayerPrefs.SetInt ("CurrentLevelIndex", currentLevelIndex);
+
 
 	}
 

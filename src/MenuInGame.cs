@@ -85,6 +85,14 @@ public class MenuInGame : MonoBehaviour {
 		}
 	}
 
+	// The engine calls this with true when the game goes to the background.
+	void OnApplicationPause(bool pauseStatus)
+	{
+		if (pauseStatus) {
+			AutoPause ();
+		}
+	}
+
 	/// <summary>
 	/// Hides every panel and freezes time before the settings scene is loaded on top.
 	/// </summary>

@@ -4,6 +4,31 @@ using System.IO;
 using SmartLocalization;
 
 /// <summary>
+/// The saved settings. typeControl is one of PadTap, 2PadsNeedShoot, 2PadsAutoShoot and PadShootAutoAim.
+/// </summary>
+[System.Serializable]
+public class OthersInfo
+{
+	public bool isSound;
+	public bool isMusic;
+	public bool useControlLeftHand;
+	public string typeControl;
+	public string quality;
+
+	/// <summary>
+	/// The defaults: sound and music on, right hand, PadTap, high quality.
+	/// </summary>
+	public OthersInfo(int type)
+	{
+		isSound = true;
+		isMusic = true;
+		useControlLeftHand = false;
+		typeControl = "PadTap";
+		quality = "High";
+	}
+}
+
+/// <summary>
 /// Single persistent store for sound, music, control and quality settings, kept as JSON under the
 /// persistent data path.
 /// </summary>
