@@ -75,7 +75,7 @@ public static class Scenes
 		foreach (GameObject panel in new[] { menu.panelControlPadTap, menu.panelControlPadTapLeft }) {
 			Joystick stick = Fill(Add<Joystick>("Joystick", panel.transform));
 			stick.parentCanvas.sizeDelta = new Vector2(Screen.width, Screen.height);
-			stick.bkgJoystick.rectTransform.anchoredPosition = new Vector2(panel == menu.panelControlPadTap ? 200 : 1080, 200);
+			stick.bkgJoystick.rectTransform.anchoredPosition = new Vector2(panel.name.Contains("Left") ? 1080 : 200, 200);
 			stick.bkgJoystick.rectTransform.sizeDelta = new Vector2(200, 200);
 			stick.centerJoystick.transform.parent = stick.bkgJoystick.transform;
 		}
