@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HeroTank : BaseTank {
 
-	public enum TypeBullets { OneBounce, Triple, Curve, MineCurve, Power }
+	public enum TypeBullets { OneBounce, Triple, Curve, MineCurve, Target, Power }
 
 	public TypeBullets typeBullet;
 

@@ -196,7 +196,12 @@ public class LevelProgressManager : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new SaveDataBinder();
 			FileStream file = File.Open (GetSavedFilename (), FileMode.Open);
-			worlds = (List<WorldInfo>)bf.Deserialize(file);
+			// A corrupt file, or one holding a type the binder rejects, is closed and left for the
+			// fresh start below.
+			try {
+				worlds = (List<WorldInfo>)bf.Deserialize(file);
+			} catch (SerializationException) {
+			}
 			file.Close();
 		}
 

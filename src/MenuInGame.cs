@@ -255,7 +255,6 @@ public class MenuInGame : MonoBehaviour {
 			LevelProgressManager.instance.currentWorldIndex = lastIndexOpenWorld;
 		}
 		ClickMenu ();
-		SoundManager.instance.PlayButton ();
 		AdsManager.instance.HideBanner ();
 	}
 
@@ -269,8 +268,8 @@ public class MenuInGame : MonoBehaviour {
 		
 	public void GameOver()
 	{
-		// Once the win panel is showing, a later death does not replace it.
-		if (panelWin.activeSelf) {
+		// Once the win or new-world panel is showing, a later death does not replace it.
+		if (panelWin.activeSelf || panelOpenNewWorld.activeSelf) {
 			return;
 		}
 		AdsManager.instance.ShowBanner ();
@@ -386,6 +385,9 @@ public class MenuInGame : MonoBehaviour {
 					break;
 				case HeroTank.TypeBullets.MineCurve:
 					iconBulletCurveMine.SetActive (true);
+					break;
+				case HeroTank.TypeBullets.Target:
+					iconBulletTarget.SetActive (true);
 					break;
 				case HeroTank.TypeBullets.Power:
 					iconBulletPower.SetActive (true);

@@ -73,6 +73,8 @@ public class SelectWorld : MonoBehaviour {
 			LevelProgressManager.instance.currentWorldIndex = LevelProgressManager.instance.currentWorldIndex;
 		}
 		if (needAnimation) {
+			// A move still running is stopped, so only the newest one shows the panels.
+			StopAllCoroutines ();
 			StartCoroutine (MoveCameraTo (cameraPositions[LevelProgressManager.instance.currentWorldIndex]));
 		} else {
 			camera.transform.position = cameraPositions[LevelProgressManager.instance.currentWorldIndex];

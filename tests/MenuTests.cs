@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -105,12 +104,13 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ProgressFileHoldingAnotherTypeIsRefused()
+	public void ProgressFileHoldingAnotherTypeIsRefusedForAFreshStart()
 	{
 		using (FileStream file = File.Create(SavedFile("Levels.gd"))) {
 			new BinaryFormatter().Serialize(file, new List<int> { 1 });
 		}
-		Assert.Throws<SerializationException>(Program.Start);
+		Program.Start();
+		Assert.True(Progress.IsOpenLevel("Desert", "1") && !Progress.IsOpenLevel("Desert", "2"));
 	}
 
 	[Fact]

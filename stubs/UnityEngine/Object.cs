@@ -167,6 +167,8 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => t.owner == (object)this && t.name == methodName);
 
 		public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
+
+		public void StopAllCoroutines() => Engine.timers.RemoveAll(t => t.owner == (object)this && t.name == null);
 	}
 
 	public class Transform : Component
