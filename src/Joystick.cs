@@ -24,7 +24,7 @@ public class Joystick : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bool isJoystikDeactive = false;
+        bool isJoystickActive = false;
 
         foreach (Touch tch in Input.touches)
         {
@@ -37,7 +37,7 @@ public class Joystick : MonoBehaviour
 
             if (tch.fingerId == joystickTouchID)
             {
-                isJoystikDeactive = true;
+                isJoystickActive = true;
 
                 CalculateAxisMove(tch.position);
 
@@ -60,7 +60,7 @@ public class Joystick : MonoBehaviour
 
         // With no owning finger this frame, ownership is released, the tank is stopped and the
         // knob is recentred.
-        if (!isJoystikDeactive)
+        if (!isJoystickActive)
         {
             joystickTouchID = -1;
 
