@@ -118,7 +118,7 @@ public class GameManager : MonoBehaviour {
     {
 		// The ragdoll spawns one unit above the given position.
 		pos.y += 1;
-        StickmanRagdoll ragdoll = Instantiate(prefabStickmanRagdoll, pos, Quaternion.identity);
+        Instantiate(prefabStickmanRagdoll, pos, Quaternion.identity);
     }
 
 }

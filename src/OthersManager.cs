@@ -61,8 +61,7 @@ public class OthersManager : MonoBehaviour {
 	public void Save()
 	{
 		// Every setter calls this right away, so the whole record is rewritten on each change.
-		OthersInfo data = info;
-		File.WriteAllText (GetSavedFilename (), JsonUtility.ToJson (data));
+		File.WriteAllText (GetSavedFilename (), JsonUtility.ToJson (info));
 	}
 
 	private void InitStartLanguage()

@@ -69,9 +69,6 @@ public class SelectWorld : MonoBehaviour {
 		LevelProgressManager.instance.currentWorldIndex = newIndex;
 		// Level panels stay hidden while the camera moves and are shown once it arrives.
 		HideAllPanelsLevels ();
-		if (LevelProgressManager.instance) {
-			LevelProgressManager.instance.currentWorldIndex = LevelProgressManager.instance.currentWorldIndex;
-		}
 		if (needAnimation) {
 			// A move still running is stopped, so only the newest one shows the panels.
 			StopAllCoroutines ();
@@ -88,14 +85,11 @@ public class SelectWorld : MonoBehaviour {
 	/// </summary>
 	IEnumerator MoveCameraTo(Vector3 pos)
 	{
-		Vector3 currentPos = transform.position;
 		float t = 0.0f;
 		float timeToMove = 0.5f;
 		while (t < 1.0f) {
 			t += Time.deltaTime * (1.0f / timeToMove);
-			Vector3 vv = Vector3.Lerp (camera.transform.position, pos, t);
-
-			camera.transform.position = vv;
+			camera.transform.position = Vector3.Lerp (camera.transform.position, pos, t);
 			yield return null;
 		}
 		ShowNeedPanelLevels ();
